@@ -24,9 +24,10 @@ namespace GeometryGame
 			// Either Shift key selects the capital letter or the shifted symbol. Shift held on its
 			// own has no case below and yields nothing.
 			bool isVersal = keyboard.IsKeyDown(Keys.LeftShift) || keyboard.IsKeyDown(Keys.RightShift);
-			// Nothing is converted unless the first reported key went down in this frame. An empty
-			// key list also ends here, returning false with '\0'.
-			if (pressedKeys.Length > 0 && !oldKeyboard.IsKeyDown(pressedKeys[0]))
+			// Each pressed key that went down in this frame is tried in turn, so a key held with
+			// Shift or from an earlier frame does not hide a new one. An empty key list returns
+			// false with '\0'.
+			if (pressedKeys.Length > 0)
 			{
 				for (int i = 0; i < pressedKeys.Length; i++)
 				{
@@ -40,7 +41,7 @@ namespace GeometryGame
 							// Letters follow the standard Greek keyboard layout, so several keys
 							// differ from Latin spelling: C gives ψ, J gives ξ, U gives θ and V
 							// gives ω.
-							switch (pressedKeys[0])
+							switch (pressedKeys[i])
 							{
 								case Keys.A:
 									if (isVersal)
@@ -328,7 +329,7 @@ namespace GeometryGame
 							}
 						}
 						else
-							switch (pressedKeys[0])
+							switch (pressedKeys[i])
 							{
 								// Latin letters map to themselves. The digit, numpad and
 								// punctuation cases below repeat the Greek branch exactly, so a

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using System.IO;
 using System.Xml.Serialization;
@@ -8,7 +9,7 @@ namespace GeometryGame
 	public class GameSettings
 	{
 		public readonly String GameSettingsFilename = "settings.lst";
-		private static string GameSettingsPath = "\\content\\settings.lst";
+		private static string GameSettingsPath = Path.Combine("Content", "settings.lst");
 
 		/// <summary>
 		/// XmlSerializer needs this public type, its public fields and the parameterless
@@ -25,6 +26,15 @@ namespace GeometryGame
                 PlaySounds = true;
                 Language = 1; 
 			}
+		}
+
+		/// <summary>
+		/// One line of the best scores, kept in a file beside settings.lst.
+		/// </summary>
+		public class HighScore
+		{
+			public string Name;
+			public int Score;
 		}
 
 		internal void Initialize()
@@ -60,7 +70,7 @@ namespace GeometryGame
 		private static string GetFilePath()
 		{
 			string exePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-			String settingsPath = exePath + GameSettingsPath;
+			String settingsPath = Path.Combine(exePath, GameSettingsPath);
 			return settingsPath;
 		}
 
@@ -86,6 +96,31 @@ namespace GeometryGame
 				fs.Close();
 			}
 			return data;
+		}
+
+		internal static List<HighScore> LoadHighScores()
+		{
+			// A missing or unreadable file gives an empty list.
+			try
+			{
+				using (FileStream fs = File.OpenRead(GetHighScoresPath()))
+					return (List<HighScore>)new XmlSerializer(typeof(List<HighScore>)).Deserialize(fs);
+			}
+			catch
+			{
+				return new List<HighScore>();
+			}
+		}
+
+		internal static void SaveHighScores(List<HighScore> highScores)
+		{
+			using (FileStream fs = File.Open(GetHighScoresPath(), FileMode.Create))
+				new XmlSerializer(typeof(List<HighScore>)).Serialize(fs, highScores);
+		}
+
+		private static string GetHighScoresPath()
+		{
+			return Path.Combine(Path.GetDirectoryName(GetFilePath()), "highscores.lst");
 		}
 
 		internal void SaveGameSetting(bool playMusic, bool playSounds, int language)

@@ -56,7 +56,6 @@ namespace GeometryGame
 			graphics.PreferredBackBufferHeight = Convert.ToInt32(480 * resolutionMultiplier);
 			Content.RootDirectory = "Content";
 			IsMouseVisible = true;
-			Window.Title = "GeometryGame";
 		}
 
 		protected override void Initialize()

@@ -10,7 +10,7 @@ namespace GeometryGame
 	{
 		private static SoundEffect applauseSound,failureSound,gameOverSound;
 		private static TimeSpan songDuration = new TimeSpan(0, 10, 20);
-		private static TimeSpan timepassed = new TimeSpan(0, 0, 0);
+		private static TimeSpan timepassed = TimeSpan.Zero;
 		private static Song backgroundMusic;
 		public static void Initialize(ContentManager content)
 		{
@@ -67,23 +67,21 @@ namespace GeometryGame
 			{
 				if (GeometryGame.playMusicSetting)
 				{
-					timepassed = new TimeSpan(0, 0, 0);
+					timepassed = TimeSpan.Zero;
 					MediaPlayer.Play(backgroundMusic);
 				}
 			}
 			catch
 			{ }
 		}
-		internal static void IfSongIsOverRepeatIt(int msecondsPassed)
+		internal static void IfSongIsOverRepeatIt(int tenthsPassed)
 		{
 			// simulate the 'for infinity' effect
-			TimeSpan time = new TimeSpan(0, 0, 0);
-			// Each call adds msecondsPassed × 100 ms to the count, so an argument of 5 adds 0.5 s.
-			TimeSpan time2 = new TimeSpan(0, 0, 0, 0, msecondsPassed * 100);
-			timepassed += time2;
+			// Each call adds tenthsPassed × 100 ms to the count, so an argument of 5 adds 0.5 s.
+			timepassed += TimeSpan.FromMilliseconds(tenthsPassed * 100);
 			// Fires only once the count passes 10 min 20 s. The restart resets the count only when
 			// music is enabled; otherwise every later call fires again.
-			if (songDuration - timepassed < time)
+			if (timepassed > songDuration)
 			{
 				//stop
 				MediaPlayer.Stop();

@@ -24,7 +24,7 @@ namespace GeometryGame
         {
             // Moves the card fallRate pixels closer each update and clamps at 0, which marks the
             // landed position; an offset of 12 reaches 0 after three updates.
-            VerticalOffset = (int)MathHelper.Max(0,VerticalOffset-fallRate);
+            VerticalOffset = MathHelper.Max(0,VerticalOffset-fallRate);
         }
     }
 }

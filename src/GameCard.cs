@@ -42,18 +42,16 @@ namespace GeometryGame
             }
         }
         /// <summary>
-        /// Resets the shared static size from the base values before scaling, so building many
-        /// cards never compounds the multiplier.
+        /// Scales the shared static size from the base values, not the current ones, so building
+        /// many cards never compounds the multiplier.
         /// </summary>
         public GameCard(String p_cardNumber, bool selected = false)
         {
             cardNumber = p_cardNumber;
             cardSelected = selected;
-            CardHeight = INIT_CARD_HEIGHT;
-            CardWidth = INIT_CARD_WIDTH;
             // At a multiplier of 1.5 the card becomes 140 by 192 on screen.
-            CardHeight = Convert.ToInt32(CardHeight * GeometryGame.resolutionMultiplier);
-            CardWidth = Convert.ToInt32(CardWidth * GeometryGame.resolutionMultiplier);
+            CardHeight = Convert.ToInt32(INIT_CARD_HEIGHT * GeometryGame.resolutionMultiplier);
+            CardWidth = Convert.ToInt32(INIT_CARD_WIDTH * GeometryGame.resolutionMultiplier);
         }
         public void SetCard(String p_cardNumber, bool selected = false)
         {
@@ -82,7 +80,7 @@ namespace GeometryGame
 
         public Rectangle GetSourceRect()
         {
-            int X = 0, Y = 0;
+            int X = textureOffsetX, Y = textureOffsetY;
             // Dividing back by the multiplier recovers the unscaled frame width, because the strip
             // is at base size; frame 3 starts at x 384. A number not in the table gives index -1
             // and a negative X.

@@ -24,7 +24,7 @@ namespace GeometryGame
 			{
                 PlayMusic = true;
                 PlaySounds = true;
-                Language = 1; 
+                Language = (int)Languages.Greek; 
 			}
 		}
 
@@ -43,7 +43,7 @@ namespace GeometryGame
 			// An existing file is left as it is, even if it cannot be read.
 			if (!File.Exists(settingsPath))
 			{
-				SaveGameSettings(new GameSettingsData() {PlayMusic=true,PlaySounds=true,Language=1});
+				SaveGameSettings(new GameSettingsData());
 			}
 		}
 
@@ -70,8 +70,7 @@ namespace GeometryGame
 		private static string GetFilePath()
 		{
 			string exePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-			String settingsPath = Path.Combine(exePath, GameSettingsPath);
-			return settingsPath;
+			return Path.Combine(exePath, GameSettingsPath);
 		}
 
 		public static GameSettingsData LoadGameSettings()

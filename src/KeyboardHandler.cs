@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GeometryGame;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 
@@ -36,7 +35,7 @@ namespace GeometryGame
 					{
 						// Language 1 gives Greek letters. Every other value, including 0 or a
 						// negative number, gives Latin letters.
-						if (language == 1)
+						if (language == (int)Languages.Greek)
 						{
 							// Letters follow the standard Greek keyboard layout, so several keys
 							// differ from Latin spelling: C gives ψ, J gives ξ, U gives θ and V
